@@ -60,7 +60,7 @@ public class GameScene
         Gun(handler, scene.BulletPrefab, "Scar", "Rifle", true, false, 30, 0.12f, 45);
         Gun(handler, scene.BulletPrefab, "M16", "Rifle", false, true, 30, 0.3f, 45);
         Gun(handler, scene.BulletPrefab, "AWM", "SniperRifle", false, false, 5, 1.2f, 20);
-        Gun(handler, scene.BulletPrefab, "Shotgun", "Shotgun", false, false, 8, 0.8f, 50);
+        Gun(handler, scene.BulletPrefab, "Shotgun", "Shotgun", false, false, 8, 0.6f, 50);
         scene.GroundPickup = Object.Instantiate(handler.Mp5Pickup, new Vector3(0, 1.6f, 5), Quaternion.identity);
 
         scene.AmmoBox = Make("AmmoBox", null, new Vector3(3, 1, 3));
