@@ -13,7 +13,19 @@ void Show(string step)
     Console.WriteLine($"  prompt {(scene.Interact.activeSelf ? "shown" : "hidden")}: \"{scene.InteractText.text}\"; slot one: {gun?.name ?? "empty"}; " +
         $"magazine {scene.BulletsInGun.text} ({(scene.BulletsInGun.color.r > 0 ? "red" : "black")}), reserve {scene.ReserveBullets.text}");
     Console.WriteLine($"  player health {PlayerStats.Health}; enemy {(scene.Enemy.isDead ? "dead" : "alive")}, " +
-        $"its gun {(scene.Enemy.GuntoDestory == null ? "dropped" : "in hand")}; rounds in the air {Object.FindObjectsOfType<Bullet>().Length}");
+        $"its gun {(scene.Enemy.GuntoDestory == null ? "dropped" : "in hand")}; rounds in the scene {Object.FindObjectsOfType<Bullet>().Length}");
+}
+
+// Moves the mouse for one frame so that LookController turns the camera onto target.
+void AimAt(Vector3 target)
+{
+    Vector3 local = Quaternion.Inverse(scene.MainCamera.transform.rotation) * (target - scene.MainCamera.transform.position);
+    float radiansPerFrame = LookController.mouseSensitivity * GameScene.FrameTime * (float)(Math.PI / 180);
+    EngineHost.SetAxis("Mouse X", (float)Math.Atan2(local.x, local.z) / radiansPerFrame);
+    EngineHost.SetAxis("Mouse Y", (float)Math.Asin(local.y / local.magnitude) / radiansPerFrame);
+    scene.Run(GameScene.FrameTime);
+    EngineHost.SetAxis("Mouse X", 0);
+    EngineHost.SetAxis("Mouse Y", 0);
 }
 
 void Tap(KeyCode key)
@@ -50,7 +62,7 @@ for (int frame = 0; frame < 300 && PlayerStats.Health == 100; frame++)
     scene.Run(GameScene.FrameTime);
 }
 Show("Walks up to the enemy, who sees the player and shoots");
-scene.MainCamera.transform.LookAt(scene.Head.transform);
+AimAt(scene.Head.transform.position);
 EngineHost.Press(KeyCode.Mouse0);
 for (int frame = 0; frame < 300 && !scene.Enemy.isDead; frame++)
 {
