@@ -79,13 +79,13 @@ public class EnemyTests : SceneTest
     [Fact]
     public void ContactPlaysTheAlertUnlessAClipIsPlaying()
     {
-        scene.Enemy.gameObject.SendMessage("OnTriggerEnter", scene.Player.GetComponent<Collider>());
-        Assert.Equal("Alert", scene.Enemy.eSound.clip.name);
-        scene.Enemy.gameObject.SendMessage("OnTriggerEnter", scene.Jeep.GetComponent<Collider>());
-        Assert.Equal("Alert", scene.Enemy.eSound.clip.name);
-        scene.Run(1.1f);
         scene.Enemy.gameObject.SendMessage("OnTriggerEnter", scene.Jeep.GetComponent<Collider>());
         Assert.Equal("Crap", scene.Enemy.eSound.clip.name);
+        scene.Enemy.gameObject.SendMessage("OnTriggerEnter", scene.Player.GetComponent<Collider>());
+        Assert.Equal("Crap", scene.Enemy.eSound.clip.name);
+        scene.Run(1.1f);
+        scene.Enemy.gameObject.SendMessage("OnTriggerEnter", scene.Player.GetComponent<Collider>());
+        Assert.Equal("Alert", scene.Enemy.eSound.clip.name);
     }
 
     [Fact]

@@ -80,6 +80,8 @@ public class WeaponTests : SceneTest
         Take("M16", 30);
         Hold(KeyCode.Mouse0, 0.6f);
         Assert.Equal(27, WeaponHandler.bulletsInGun);
+        Hold(KeyCode.Mouse0, 0.6f);
+        Assert.Equal(24, WeaponHandler.bulletsInGun);
     }
 
     [Fact]
