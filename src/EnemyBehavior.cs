@@ -81,8 +81,8 @@ public class EnemyBehavior : MonoBehaviour
             enemyRB.AddForce(MainBody.transform.right * dodgeStrength * Time.deltaTime * 1500f, ForceMode.Impulse);
         }
         t += Time.deltaTime;
-        // vehiclePos stays null until the player first enters a vehicle, and Flee and tooClose
-        // read it. It is looked up again every frame while in the vehicle.
+        // vehiclePos is set by vehicleInSight when a vehicle is seen, and looked up again every
+        // frame while in the vehicle. Flee and tooClose read it.
         if (PlayerMovement.inVehicle)
         {
             vehiclePos = GameObject.FindGameObjectWithTag("PlayerVehicle").transform;
@@ -217,7 +217,7 @@ public class EnemyBehavior : MonoBehaviour
         Debug.DrawRay(ECamera.transform.position, ECamera.transform.TransformDirection(Vector3.forward) * viewDistance, Color.red);
         if (Physics.Raycast(ECamera.transform.position, ECamera.transform.TransformDirection(Vector3.forward), out hit, viewDistance))
         {
-            if(hit.transform.tag == "PlayerVehicle") { return true; }
+            if(hit.transform.tag == "PlayerVehicle") { vehiclePos = hit.transform; return true; }
             else { return false; }
         }
         else { return false; }

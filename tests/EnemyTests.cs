@@ -49,6 +49,15 @@ public class EnemyTests : SceneTest
     }
 
     [Fact]
+    public void VehicleSeenBeforeTheFirstDriveIsFled()
+    {
+        scene.Jeep.transform.position = scene.Head.transform.position + scene.Head.transform.forward * 20;
+        float start = Vector3.Distance(scene.Enemy.transform.position, scene.Jeep.transform.position);
+        scene.Run(0.5f);
+        Assert.True(Vector3.Distance(scene.Enemy.transform.position, scene.Jeep.transform.position) > start);
+    }
+
+    [Fact]
     public void EnemyWandersToASpotAndWaits()
     {
         Vector3 spot = scene.Enemy.transform.position;
