@@ -41,7 +41,7 @@ public class BreakBody : MonoBehaviour
                 var a = b.emission;
                 a.enabled = true;
                 a.rateOverTime = bloodAmount;
-                Destroy(b, 5f);
+                Destroy(b.gameObject, 5f);
             }
             // Runs on every hit at or past the threshold, not just the first. The limb, head and
             // body effects are guarded by count or hcount so they happen once. The blood burst,

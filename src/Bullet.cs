@@ -37,7 +37,7 @@ public class Bullet : MonoBehaviour
             {
                 ParticleSystem explosion = Instantiate(hitEffect, transform.position, Quaternion.identity) as ParticleSystem;
                 AudioSource.PlayClipAtPoint(hitSound, transform.position);
-                Destroy(explosion, 2f);
+                Destroy(explosion.gameObject, 2f);
             }
             if (other.transform.tag == "CanBeShot")
             {

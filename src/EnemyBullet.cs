@@ -29,7 +29,7 @@ public class EnemyBullet : MonoBehaviour
             if (other.transform.tag != "smgBullet" && other.transform.tag != "rifleBullet" && other.transform.tag != "shotgunBullet" && other.transform.tag != "Player") {
                 ParticleSystem effect = Instantiate(hitEffect, transform.position, Quaternion.identity);
                 AudioSource.PlayClipAtPoint(hitSound, transform.position);
-                Destroy(effect, 2f);
+                Destroy(effect.gameObject, 2f);
             }
             if (other.transform.tag == "CanBeShot") { Destroy(Instantiate(bulletHole, transform.position, Quaternion.identity), 60); }
             c1++;

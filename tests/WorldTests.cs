@@ -42,6 +42,10 @@ public class WorldTests : SceneTest
         GameScene.Touch(round, scene.Player.GetComponent<Collider>());
         GameScene.Touch(round, scene.Player.GetComponent<Collider>());
         Assert.Equal(80, PlayerStats.Health);
+        GameScene.Touch(Object.Instantiate(scene.Enemy.Bullet).GetComponent<Collider>(), scene.Jeep.GetComponent<Collider>());
+        Assert.Equal(1, Count("HitEffect(Clone)"));
+        scene.Run(2.1f);
+        Assert.Equal(0, Count("HitEffect(Clone)"));
         PlayerStats.Health = 10;
         GameScene.Touch(round, scene.Player.GetComponent<Collider>());
         scene.Run(GameScene.FrameTime);
