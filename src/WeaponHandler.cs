@@ -151,6 +151,8 @@ public class WeaponHandler : MonoBehaviour
         // frame.
         if (interact.activeInHierarchy&&Input.GetKeyDown(KeyCode.E))
         {
+            // A replaced weapon stays a child until the end of the frame, so a spawn adds a child.
+            int carried = WeaponOne.transform.childCount + WeaponTwo.transform.childCount;
             if (gunToPickup == "Scar")
             {
                 PickUpWeapon("Scar");
@@ -187,10 +189,13 @@ public class WeaponHandler : MonoBehaviour
             {
                 PickUpWeapon("M4A1");
             }
-            // The world pickup is destroyed and the target cleared even when gunToPickup matched
-            // no branch. Clearing it hides the prompt on this same frame.
-            Destroy(guntoDestroy);
-            guntoDestroy = null;
+            // The world pickup is destroyed and the target cleared only when a weapon was spawned
+            // into a slot. Clearing it hides the prompt on this same frame.
+            if (WeaponOne.transform.childCount + WeaponTwo.transform.childCount > carried)
+            {
+                Destroy(guntoDestroy);
+                guntoDestroy = null;
+            }
         }
 
         // The prompt is shown only while the last targeted pickup lies within 2 units of Emittor.
@@ -282,7 +287,7 @@ public class WeaponHandler : MonoBehaviour
     /// Chooses a slot from how many weapons are carried. With both slots empty, the gun goes to
     /// slot one. With one weapon, it replaces that weapon if it is in hand, or fills slot two if it
     /// is stored. With two, it replaces whichever is not stored. If slot one is empty but slot two
-    /// is not, none of the branches match and nothing is spawned.
+    /// is not, none of the branches match and nothing is spawned; the caller then leaves the pickup.
     /// </summary>
     public void PickUpWeapon(string gun)
     {
@@ -546,7 +551,7 @@ public class WeaponHandler : MonoBehaviour
             }
             // Slot two is replaced only if its weapon is unstored. When neither weapon is stored,
             // both slots are emptied and each receives a copy of the new gun. When both are
-            // stored, nothing is spawned, yet the caller still destroys the world pickup.
+            // stored, nothing is spawned and the caller leaves the world pickup.
             if (WeaponTwo.transform.GetChild(0).GetComponent<WeaponBehavior>().isStored == false)
             {
                 if (WeaponTwo.transform.GetChild(0).name == "Scar(Clone)")

@@ -192,6 +192,12 @@ public class WeaponTests : SceneTest
         Assert.Equal(("Mp5(Clone)", "Shotgun(Clone)"), (scene.WeaponOne.transform.GetChild(0).name, scene.WeaponTwo.transform.GetChild(0).name));
         Take("AWM", 5);
         Assert.Equal(("Mp5(Clone)", "AWM(Clone)"), (scene.WeaponOne.transform.GetChild(0).name, scene.WeaponTwo.transform.GetChild(0).name));
+        PlayerMovement.inVehicle = true;
+        scene.Player.transform.position = new Vector3(0, 1, 3.5f);
+        scene.Run(0.1f);
+        Tap(KeyCode.E);
+        Assert.False(scene.GroundPickup == null);
+        Assert.Equal((1, 1), (scene.WeaponOne.transform.childCount, scene.WeaponTwo.transform.childCount));
     }
 
     [Fact]
