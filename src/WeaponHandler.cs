@@ -105,8 +105,8 @@ public class WeaponHandler : MonoBehaviour
         // slot one, so if both are unstored on the same frame, slot two's pool is what is shown.
         if (WeaponOne.transform.childCount > 0 && WeaponOne.transform.GetChild(0).GetComponent<WeaponBehavior>().isStored == false)
         {
-            // Rifles and sniper rifles draw on the same rifle pool. Tags other than those listed
-            // leave the reserve text as it was on the previous frame.
+            // Rifles and sniper rifles draw on the same rifle pool. An untagged weapon shows NA.
+            // Other tags leave the reserve text as it was on the previous frame.
             if (WeaponOne.transform.GetChild(0).tag == "Rifle" || WeaponOne.transform.GetChild(0).tag == "SniperRifle")
             {
                 ReserveBullets.text = rifleBullets.ToString("0");
@@ -119,7 +119,7 @@ public class WeaponHandler : MonoBehaviour
             {
                 ReserveBullets.text = smgBullets.ToString("0");
             }
-            if (WeaponOne.transform.GetChild(0).tag == null)
+            if (WeaponOne.transform.GetChild(0).tag == "Untagged")
             {
                 ReserveBullets.text = "NA";
             }
@@ -139,7 +139,7 @@ public class WeaponHandler : MonoBehaviour
             {
                 ReserveBullets.text = smgBullets.ToString("0");
             }
-            if (WeaponTwo.transform.GetChild(0).tag == null)
+            if (WeaponTwo.transform.GetChild(0).tag == "Untagged")
             {
                 ReserveBullets.text = "NA";
             }
