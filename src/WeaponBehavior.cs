@@ -181,9 +181,10 @@ public class WeaponBehavior : MonoBehaviour{
             if (transform.tag == "Rifle" || transform.tag == "SniperRifle"){
                 bullet.transform.tag = "rifleBullet";}
             Rigidbody bulletRB = bullet.GetComponent<Rigidbody>();
-            // The force scales with the frame time. For example, bulletSpeed 100 at 60 fps gives
-            // 100 * 0.0167 * 1000 ≈ 1667 along the muzzle.
-            bulletRB.AddForce(Emittor.transform.forward * bulletSpeed * Time.deltaTime * 1000);
+            // The force scales with the fixed physics step, not the frame time. For example,
+            // bulletSpeed 100 with the default 0.02s step gives 100 * 0.02 * 1000 = 2000 along the
+            // muzzle.
+            bulletRB.AddForce(Emittor.transform.forward * bulletSpeed * Time.fixedDeltaTime * 1000);
             // Each axis is drawn from -bulSpread to 2*bulSpread. With bulSpread 20 that is -20 to
             // 40, rotated into the muzzle frame.
             float x = Random.Range(-bulSpread, bulSpread * 2);
@@ -211,7 +212,7 @@ public class WeaponBehavior : MonoBehaviour{
             if(transform.tag == "Shotgun"){
                 bullet.transform.tag = "shotgunBullet";}
             Rigidbody bulletRB = bullet.GetComponent<Rigidbody>();
-            bulletRB.AddForce(Emittor.transform.forward * bulletSpeed * Time.deltaTime * 1000);
+            bulletRB.AddForce(Emittor.transform.forward * bulletSpeed * Time.fixedDeltaTime * 1000);
             float x = Random.Range(-bulSpread, bulSpread * 2);
             float y = Random.Range(-bulSpread, bulSpread * 2);
             float z = Random.Range(-bulSpread, bulSpread * 2);
@@ -225,7 +226,7 @@ public class WeaponBehavior : MonoBehaviour{
                 bullet2.transform.rotation = transform.rotation;
                 bullet2.transform.tag = "shotgunBullet";
                 Rigidbody bulletRB2 = bullet2.GetComponent<Rigidbody>();
-                bulletRB2.AddForce(Emittor.transform.forward * bulletSpeed * Time.deltaTime * 1000);
+                bulletRB2.AddForce(Emittor.transform.forward * bulletSpeed * Time.fixedDeltaTime * 1000);
                 float x2 = Random.Range(-bulSpread, bulSpread * 2);
                 float y2 = Random.Range(-bulSpread, bulSpread * 2);
                 float z2 = Random.Range(-bulSpread, bulSpread * 2);
@@ -235,7 +236,7 @@ public class WeaponBehavior : MonoBehaviour{
                 bullet3.transform.rotation = transform.rotation;
                 bullet3.transform.tag = "shotgunBullet";
                 Rigidbody bulletRB3 = bullet3.GetComponent<Rigidbody>();
-                bulletRB3.AddForce(Emittor.transform.forward * bulletSpeed * Time.deltaTime * 1000);
+                bulletRB3.AddForce(Emittor.transform.forward * bulletSpeed * Time.fixedDeltaTime * 1000);
                 float x3 = Random.Range(-bulSpread, bulSpread * 2);
                 float y3 = Random.Range(-bulSpread, bulSpread * 2);
                 float z3 = Random.Range(-bulSpread, bulSpread * 2);
@@ -245,7 +246,7 @@ public class WeaponBehavior : MonoBehaviour{
                 bullet4.transform.rotation = transform.rotation;
                 bullet4.transform.tag = "shotgunBullet";
                 Rigidbody bulletRB4 = bullet4.GetComponent<Rigidbody>();
-                bulletRB4.AddForce(Emittor.transform.forward * bulletSpeed * Time.deltaTime * 1000);
+                bulletRB4.AddForce(Emittor.transform.forward * bulletSpeed * Time.fixedDeltaTime * 1000);
                 float x4 = Random.Range(-bulSpread, bulSpread * 2);
                 float y4 = Random.Range(-bulSpread, bulSpread * 2);
                 float z4 = Random.Range(-bulSpread, bulSpread * 2);
@@ -255,7 +256,7 @@ public class WeaponBehavior : MonoBehaviour{
                 bullet5.transform.rotation = transform.rotation;
                 bullet5.transform.tag = "shotgunBullet";
                 Rigidbody bulletRB5 = bullet5.GetComponent<Rigidbody>();
-                bulletRB5.AddForce(Emittor.transform.forward * bulletSpeed * Time.deltaTime * 1000);
+                bulletRB5.AddForce(Emittor.transform.forward * bulletSpeed * Time.fixedDeltaTime * 1000);
                 float x5 = Random.Range(-bulSpread, bulSpread * 2);
                 float y5 = Random.Range(-bulSpread, bulSpread * 2);
                 float z5 = Random.Range(-bulSpread, bulSpread * 2);
@@ -290,7 +291,7 @@ public class WeaponBehavior : MonoBehaviour{
                     if(transform.tag == "Shotgun"){
                         bullet.transform.tag = "shotgunBullet";}
                     Rigidbody bulletRB = bullet.GetComponent<Rigidbody>();
-                    bulletRB.AddForce(Emittor.transform.forward * bulletSpeed * Time.deltaTime * 1000);
+                    bulletRB.AddForce(Emittor.transform.forward * bulletSpeed * Time.fixedDeltaTime * 1000);
                     float x = Random.Range(-bulSpread, bulSpread * 2);
                     float y = Random.Range(-bulSpread, bulSpread * 2);
                     float z = Random.Range(-bulSpread, bulSpread * 2);

@@ -68,6 +68,12 @@ public class WeaponTests : SceneTest
         Take("Scar", 30);
         Tap(KeyCode.Mouse0);
         Assert.Equal(1, Object.FindObjectsOfType<Bullet>().Count(b => b.tag == "rifleBullet"));
+        float speed = Object.FindObjectsOfType<Rigidbody>().Single(r => r.gameObject.tag == "rifleBullet").velocity.magnitude;
+        scene.Run(0.2f);
+        EngineHost.Press(KeyCode.Mouse0);
+        EngineHost.RunFrame(1f / 30);
+        EngineHost.Release(KeyCode.Mouse0);
+        Assert.All(Object.FindObjectsOfType<Rigidbody>().Where(r => r.gameObject.tag == "rifleBullet"), r => Assert.InRange(r.velocity.magnitude / speed, 0.99f, 1.01f));
     }
 
     [Fact]

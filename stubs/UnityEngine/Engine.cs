@@ -123,6 +123,8 @@ namespace UnityEngine
     {
         public static float deltaTime { get; internal set; }
         public static float time { get; internal set; }
+        /// <summary>The physics step, fixed whatever the frame rate; 0.02 s as in a new Unity project.</summary>
+        public static float fixedDeltaTime { get; internal set; } = 0.02f;
     }
 
     public enum KeyCode { E, R, V, Tab, Alpha1, Mouse0, Mouse1 }

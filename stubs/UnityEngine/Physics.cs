@@ -95,10 +95,10 @@ namespace UnityEngine
         public float mass = 1f;
         public Vector3 velocity;
 
-        /// <summary>Impulse changes velocity by force / mass; Force does so over this frame's time.</summary>
+        /// <summary>Impulse changes velocity by force / mass; Force does so over one physics step.</summary>
         public void AddForce(Vector3 force, ForceMode mode = ForceMode.Force)
         {
-            velocity += mode == ForceMode.Impulse ? force / mass : force / mass * Time.deltaTime;
+            velocity += mode == ForceMode.Impulse ? force / mass : force / mass * Time.fixedDeltaTime;
         }
     }
 }
