@@ -418,14 +418,17 @@ public class WeaponBehavior : MonoBehaviour{
 
     /// <summary>
     /// Animation event at the end of a reload cycle. For a magazine, a clip of 30 with 12 rounds
-    /// left takes 18 from the pool, for example 100 becomes 82. This is done before the magazine is
-    /// refilled to clipSize.
+    /// left takes 18 from the pool, for example 100 becomes 82, and the magazine is refilled to
+    /// clipSize. A pool holding less gives all it has: 5 leaves 0 and the magazine at 17.
     /// </summary>
     void ReloadDone(){
+        int loaded = clipSize - WeaponHandler.bulletsInGun;
         if (transform.tag == "Smg"){
-            WeaponHandler.smgBullets = WeaponHandler.smgBullets - (clipSize - WeaponHandler.bulletsInGun);}
+            loaded = Mathf.Min(loaded, WeaponHandler.smgBullets);
+            WeaponHandler.smgBullets = WeaponHandler.smgBullets - loaded;}
         if (transform.tag == "Rifle" || transform.tag == "SniperRifle"){
-            WeaponHandler.rifleBullets = WeaponHandler.rifleBullets - (clipSize - WeaponHandler.bulletsInGun);} 
+            loaded = Mathf.Min(loaded, WeaponHandler.rifleBullets);
+            WeaponHandler.rifleBullets = WeaponHandler.rifleBullets - loaded;} 
         // A negative t delays the next shot by 0.25s plus fireRate. A value of 0.65 allows firing
         // as soon as fireRate is at or below it.
         if (transform.tag == "SniperRifle" || transform.tag == "Shotgun"){
@@ -433,7 +436,7 @@ public class WeaponBehavior : MonoBehaviour{
         else{
             t = -.25f;}
         if (transform.tag != "Shotgun"){
-            WeaponHandler.bulletsInGun = clipSize;
+            WeaponHandler.bulletsInGun = WeaponHandler.bulletsInGun + loaded;
             isReloading = false;
             gunAnimator.SetTrigger("StopReload");
             gunAnimator.SetBool("Empty", false);}

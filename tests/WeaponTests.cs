@@ -129,6 +129,12 @@ public class WeaponTests : SceneTest
         Assert.True(gun.gunAnimator.GetBool("Reload"));
         gun.gameObject.SendMessage("ReloadDone");
         Assert.Equal((30, 494), (WeaponHandler.bulletsInGun, WeaponHandler.smgBullets));
+        WeaponHandler.bulletsInGun = 12;
+        WeaponHandler.smgBullets = 5;
+        scene.Run(0.5f);
+        Tap(KeyCode.R);
+        gun.gameObject.SendMessage("ReloadDone");
+        Assert.Equal((17, 0), (WeaponHandler.bulletsInGun, WeaponHandler.smgBullets));
         WeaponBehavior shotgun = Take("Shotgun", 6);
         EngineHost.Press(KeyCode.R);
         scene.Run(GameScene.FrameTime);

@@ -1,4 +1,4 @@
-// Plain stand-in for the Unity engine (not Unity): vectors, rotations, colours and random numbers.
+// Plain stand-in for the Unity engine (not Unity): vectors, rotations, colours, Mathf and random numbers.
 // Rotations hand on to System.Numerics, whose yaw-pitch-roll order is Unity's Euler order.
 using System;
 
@@ -120,6 +120,12 @@ namespace UnityEngine
 
         public static Color red { get { return new Color(1, 0, 0); } }
         public static Color black { get { return new Color(0, 0, 0); } }
+    }
+
+    public static class Mathf
+    {
+        public static int Min(int a, int b) { return Math.Min(a, b); }
+        public static float Min(float a, float b) { return Math.Min(a, b); }
     }
 
     public static class Random
