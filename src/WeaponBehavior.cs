@@ -114,6 +114,9 @@ public class WeaponBehavior : MonoBehaviour{
             if (isReloading){
                 mainCamera.fieldOfView = PlayerSettings.pFOV;
                 CrossHair.SetActive(true);
+                // Aim does not run while reloading, so a release of the aim button is handed to it.
+                if (Input.GetKeyUp(KeyCode.Mouse1)){
+                    Aim();}
             }
             Reload();
             // Count is zeroed while stored, so this window opens in the first frames after each
@@ -148,6 +151,12 @@ public class WeaponBehavior : MonoBehaviour{
             // Saves the magazine, because the shared count may be overwritten while stored. The
             // window at count 0.01 to 0.04 restores it on equip.
             bulletsInGun = WeaponHandler.bulletsInGun;
+            // Aim does not run while stored, so its spread, zoom, scope and sensitivity are undone
+            // here. Equip shows the crosshair again.
+            bulSpread = bulletSpread;
+            mainCamera.fieldOfView = PlayerSettings.pFOV;
+            SniperCrossHair.enabled = false;
+            LookController.mouseSensitivity = PlayerSettings.pSensitivity;
             gunAnimator.SetBool("Aim", false);
             gunAnimator.SetBool("AimFire", false);
             gunAnimator.SetBool("Fire", false);
@@ -161,6 +170,7 @@ public class WeaponBehavior : MonoBehaviour{
             // Resetting the fire timer blocks a shot for fireRate seconds after drawing.
             t = 0.0f;
             isStored = false;
+            CrossHair.SetActive(true);
             gunAnimator.SetBool("Store", false);}
     }
 

@@ -112,13 +112,30 @@ public class WeaponTests : SceneTest
         EngineHost.Release(KeyCode.Mouse1);
         scene.Run(GameScene.FrameTime);
         Assert.Equal(60, camera.fieldOfView);
-        Take("AWM", 5);
+        WeaponBehavior sniper = Take("AWM", 5);
         EngineHost.Press(KeyCode.Mouse1);
         scene.Run(GameScene.FrameTime);
         Assert.Equal((20f, 50f, true), (camera.fieldOfView, LookController.mouseSensitivity, scene.SniperCrossHair.GetComponent<UnityEngine.UI.Image>().enabled));
         EngineHost.Release(KeyCode.Mouse1);
         scene.Run(GameScene.FrameTime);
         Assert.Equal((60f, 100f, false), (camera.fieldOfView, LookController.mouseSensitivity, scene.SniperCrossHair.GetComponent<UnityEngine.UI.Image>().enabled));
+        WeaponHandler.bulletsInGun = 4;
+        EngineHost.Press(KeyCode.Mouse1);
+        scene.Run(GameScene.FrameTime);
+        Tap(KeyCode.R);
+        EngineHost.Release(KeyCode.Mouse1);
+        scene.Run(GameScene.FrameTime);
+        Assert.Equal((60f, 100f, false), (camera.fieldOfView, LookController.mouseSensitivity, scene.SniperCrossHair.GetComponent<UnityEngine.UI.Image>().enabled));
+        Assert.True(sniper.transform.GetChild(0).gameObject.activeSelf);
+        sniper.gameObject.SendMessage("ReloadDone");
+        EngineHost.Press(KeyCode.Mouse1);
+        scene.Run(1f);
+        Tap(KeyCode.Tab);
+        EngineHost.Release(KeyCode.Mouse1);
+        scene.Run(1f);
+        Assert.Equal((60f, 100f, false), (camera.fieldOfView, LookController.mouseSensitivity, scene.SniperCrossHair.GetComponent<UnityEngine.UI.Image>().enabled));
+        Tap(KeyCode.Tab);
+        Assert.True(scene.CrossHair.activeSelf);
     }
 
     [Fact]
