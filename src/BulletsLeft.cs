@@ -11,13 +11,12 @@ public class BulletsLeft : MonoBehaviour
     private int bulletsLeftover;
     private float t;
     /// <summary>
-    /// bulletsLeftover is sampled only on frames whose running time falls between 0.1 and 0.12 s.
-    /// If no frame lands in that window it stays 0.
+    /// bulletsLeftover is sampled once, on the frame whose running time passes 0.1 s.
     /// </summary>
     void Update()
     {
         t += Time.deltaTime;
-        if (t > 0.1f && t < 0.12f)
+        if (t > 0.1f && t - Time.deltaTime <= 0.1f)
         {
             bulletsLeftover = WeaponHandler.bulletsLeftinGun;
         }

@@ -98,9 +98,9 @@ public class WeaponBehavior : MonoBehaviour{
             storeTime = 0f;
             bst += Time.deltaTime;
             count += Time.deltaTime;
-            // bst is never reset, so this window opens once, in the frames between 0.05s and 0.09s
-            // after start. It loads the starting magazine and sets s to allow the restore below.
-            if (bst > .05f && bst < .09f){
+            // bst is never reset, so this runs once, on the frame that bst passes 0.05s after
+            // start. It loads the starting magazine and sets s to allow the restore below.
+            if (bst > .05f && bst - Time.deltaTime <= .05f){
                 WeaponHandler.bulletsInGun = WeaponHandler.startBullets;
                 s = 1f;
                 if (WeaponHandler.bulletsInGun > 0){
@@ -119,10 +119,10 @@ public class WeaponBehavior : MonoBehaviour{
                     Aim();}
             }
             Reload();
-            // Count is zeroed while stored, so this window opens in the first frames after each
-            // equip. It writes back the count saved by Store. On first start the window closes
-            // before bst reaches 0.05, while s is still 0, so startBullets is not overwritten.
-            if (count > .01f && count < .04f && s > .1f){
+            // Count is zeroed while stored, so this runs on the frame that count passes 0.01s after
+            // each equip. It writes back the count saved by Store. On first start count and bst
+            // run together, so bst > count fails and startBullets is not overwritten.
+            if (count > .01f && count - Time.deltaTime <= .01f && s > .1f && bst > count){
                 WeaponHandler.bulletsInGun = bulletsInGun;
             }
         }
@@ -149,7 +149,7 @@ public class WeaponBehavior : MonoBehaviour{
     public void Store(){
         if (!isStored){
             // Saves the magazine, because the shared count may be overwritten while stored. The
-            // window at count 0.01 to 0.04 restores it on equip.
+            // step at count 0.01 restores it on equip.
             bulletsInGun = WeaponHandler.bulletsInGun;
             // Aim does not run while stored, so its spread, zoom, scope and sensitivity are undone
             // here. Equip shows the crosshair again.

@@ -36,6 +36,12 @@ public abstract class SceneTest
         scene.Run(GameScene.FrameTime);
     }
 
+    /// <summary>Frames of a tenth of a second, as on a slow machine or after a hitch.</summary>
+    protected static void Slow(int frames)
+    {
+        for (int frame = 0; frame < frames; frame++) { EngineHost.RunFrame(0.1f); }
+    }
+
     protected WeaponBehavior Gun(GameObject slot)
     {
         return slot.transform.GetChild(0).GetComponent<WeaponBehavior>();

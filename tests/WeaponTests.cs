@@ -193,6 +193,15 @@ public class WeaponTests : SceneTest
         scene.Run(0.1f);
         Assert.False(gun.isStored);
         Assert.Equal(30, WeaponHandler.bulletsInGun);
+        scene.Run(1f);
+        Tap(KeyCode.Tab);
+        WeaponHandler.bulletsInGun = 0;
+        scene.Run(1f);
+        EngineHost.Press(KeyCode.Tab);
+        Slow(1);
+        EngineHost.Release(KeyCode.Tab);
+        Slow(2);
+        Assert.Equal(30, WeaponHandler.bulletsInGun);
     }
 
     [Fact]
@@ -208,6 +217,18 @@ public class WeaponTests : SceneTest
         scene.Run(0.3f);
         Assert.Equal("Mp5(Clone)", scene.WeaponOne.transform.GetChild(0).name);
         Assert.Equal(left, WeaponHandler.bulletsInGun);
+        Hold(KeyCode.Mouse0, 0.2f);
+        left = WeaponHandler.bulletsInGun;
+        scene.Handler.PickUpWeapon("Scar");
+        scene.Run(GameScene.FrameTime * 2);
+        Slow(3);
+        Object.Destroy(Object.FindObjectsOfType<Transform>().Single(t => t.tag == "Mp5Pickup" && t.gameObject != scene.GroundPickup).gameObject);
+        Slow(1);
+        Assert.Equal(left, WeaponHandler.startBullets);
+        WeaponHandler.startBullets = 8;
+        scene.Handler.PickUpWeapon("Shotgun");
+        Slow(3);
+        Assert.Equal(8, WeaponHandler.bulletsInGun);
     }
 
     [Fact]
