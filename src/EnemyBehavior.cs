@@ -438,15 +438,16 @@ public class EnemyBehavior : MonoBehaviour
         eSound.Play();
     }
     /// <summary>
-    /// Public and called from outside this class. It takes a full clip from the spare ammo whatever
-    /// remains: 5 spare with an 8-round clip leaves -3, after which Attack no longer reloads.
+    /// Public and called from outside this class. It loads a full clip, or all the spare ammo when
+    /// less remains: 5 spare with an 8-round clip loads 5 and leaves 0, after which Attack no
+    /// longer reloads.
     /// </summary>
     public void ReloadDone()
     {
         isReloading = false;
         eAnimator.SetTrigger("StopReload");
-        bulletInGun = clipSize;
-        bullets -= clipSize;
+        bulletInGun = Mathf.Min(clipSize, bullets);
+        bullets -= bulletInGun;
     }
     /// <summary>
     /// The alert or vehicle clip plays only when no other clip is playing.
