@@ -77,8 +77,8 @@ public class EnemyBehavior : MonoBehaviour
         // Every enemy reacts to V, whatever its state and even when dead.
         if(Input.GetKeyDown(KeyCode.V))
         {
-            enemyRB.AddForce(MainBody.transform.up * dodgeStrength * Time.deltaTime * 500f, ForceMode.Impulse);
-            enemyRB.AddForce(MainBody.transform.right * dodgeStrength * Time.deltaTime * 1500f, ForceMode.Impulse);
+            enemyRB.AddForce(MainBody.transform.up * dodgeStrength * Time.fixedDeltaTime * 500f, ForceMode.Impulse);
+            enemyRB.AddForce(MainBody.transform.right * dodgeStrength * Time.fixedDeltaTime * 1500f, ForceMode.Impulse);
         }
         t += Time.deltaTime;
         // vehiclePos is set by vehicleInSight when a vehicle is seen, and looked up again every
@@ -299,14 +299,14 @@ public class EnemyBehavior : MonoBehaviour
         if (viewPos.z < 10 && !isDodging)
         {
             isDodging = true;
-            enemyRB.AddForce(MainBody.transform.up * dodgeStrength * Time.deltaTime * 500f, ForceMode.Impulse);
+            enemyRB.AddForce(MainBody.transform.up * dodgeStrength * Time.fixedDeltaTime * 500f, ForceMode.Impulse);
             if (Random.Range(1,2) == 1)
             {
-                enemyRB.AddForce(MainBody.transform.forward * dodgeStrength * Time.deltaTime * 1500f, ForceMode.Impulse);
+                enemyRB.AddForce(MainBody.transform.forward * dodgeStrength * Time.fixedDeltaTime * 1500f, ForceMode.Impulse);
             }
             else
             {
-                enemyRB.AddForce(-MainBody.transform.forward * dodgeStrength * Time.deltaTime * 2500f, ForceMode.Impulse);
+                enemyRB.AddForce(-MainBody.transform.forward * dodgeStrength * Time.fixedDeltaTime * 2500f, ForceMode.Impulse);
             }
             eAnimator.SetBool("Walking", false);
             eAnimator.SetTrigger("Dodge");
@@ -416,12 +416,12 @@ public class EnemyBehavior : MonoBehaviour
         eSound.Play();
         flashEffect.Play();
         bulletShellEffect.Play();
-        // The launch force is scaled by the frame time; at 60 fps with bulletSpeed 1500 that is
-        // about 1500 * 0.0167 * 1000 = 25000.
+        // The launch force is scaled by the fixed physics step, not the frame time; with
+        // bulletSpeed 1500 and the default 0.02s step that is 1500 * 0.02 * 1000 = 30000.
         GameObject _Spawn = (GameObject)Instantiate(Bullet, enemyEmittor.transform.position, Quaternion.identity);
         _Spawn.transform.rotation = transform.rotation;
         Rigidbody rb = _Spawn.GetComponent<Rigidbody>();
-        rb.AddForce(enemyEmittor.transform.forward * bulletSpeed * Time.deltaTime * 1000);
+        rb.AddForce(enemyEmittor.transform.forward * bulletSpeed * Time.fixedDeltaTime * 1000);
         // The range runs from -spread to 2 * spread, so it is not centred: with 25 it is -25 to 50
         // on each axis.
         var xRan1 = Random.Range(-bulletSpread, bulletSpread * 2);
