@@ -143,7 +143,7 @@ public class EnemyBehavior : MonoBehaviour
                 MainBody.transform.LookAt(targetPos);
                 if (!playerInSight())
                 {
-                    if (Random.Range(1, 2) == 1)
+                    if (Random.Range(1, 3) == 1)
                     {
                         transform.position += Vector3.right * Time.deltaTime;
                     }
@@ -300,7 +300,7 @@ public class EnemyBehavior : MonoBehaviour
         {
             isDodging = true;
             enemyRB.AddForce(MainBody.transform.up * dodgeStrength * Time.fixedDeltaTime * 500f, ForceMode.Impulse);
-            if (Random.Range(1,2) == 1)
+            if (Random.Range(1,3) == 1)
             {
                 enemyRB.AddForce(MainBody.transform.forward * dodgeStrength * Time.fixedDeltaTime * 1500f, ForceMode.Impulse);
             }
