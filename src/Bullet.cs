@@ -35,13 +35,13 @@ public class Bullet : MonoBehaviour
             // Contacts between bullets make no effect or sound.
             if (other.transform.tag != "smgBullet" && other.transform.tag != "rifleBullet" && other.transform.tag != "shotgunBullet")
             {
-                ParticleSystem explosion = Instantiate(hitEffect, transform.position, Quaternion.identity) as ParticleSystem;
+                ParticleSystem explosion = Instantiate(hitEffect, transform.position, Quaternion.identity);
                 AudioSource.PlayClipAtPoint(hitSound, transform.position);
                 Destroy(explosion.gameObject, 2f);
             }
             if (other.transform.tag == "CanBeShot")
             {
-                Destroy(Instantiate(bulletHole, transform.position, Quaternion.identity) as GameObject, 60);
+                Destroy(Instantiate(bulletHole, transform.position, Quaternion.identity), 60);
             }
             c1 += 1;
         }

@@ -418,7 +418,7 @@ public class EnemyBehavior : MonoBehaviour
         bulletShellEffect.Play();
         // The launch force is scaled by the fixed physics step, not the frame time; with
         // bulletSpeed 1500 and the default 0.02s step that is 1500 * 0.02 * 1000 = 30000.
-        GameObject _Spawn = (GameObject)Instantiate(Bullet, enemyEmittor.transform.position, Quaternion.identity);
+        GameObject _Spawn = Instantiate(Bullet, enemyEmittor.transform.position, Quaternion.identity);
         _Spawn.transform.rotation = transform.rotation;
         Rigidbody rb = _Spawn.GetComponent<Rigidbody>();
         rb.AddForce(enemyEmittor.transform.forward * bulletSpeed * Time.fixedDeltaTime * 1000);

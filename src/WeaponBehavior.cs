@@ -184,7 +184,7 @@ public class WeaponBehavior : MonoBehaviour{
             gunAudio.Play();
             flashEffect.Play();
             bulletShellEffect.Play();
-            var bullet = (GameObject)Instantiate(Bullet, Emittor.position, Quaternion.identity);
+            var bullet = Instantiate(Bullet, Emittor.position, Quaternion.identity);
             bullet.transform.rotation = transform.rotation;
             if (transform.tag == "Smg"){
                 bullet.transform.tag = "smgBullet";}
@@ -213,7 +213,7 @@ public class WeaponBehavior : MonoBehaviour{
             AudioSource.PlayClipAtPoint(shotSound, transform.position);
             flashEffect.Play();
             bulletShellEffect.Play();
-            var bullet = (GameObject)Instantiate(Bullet, Emittor.position, Quaternion.identity);
+            var bullet = Instantiate(Bullet, Emittor.position, Quaternion.identity);
             bullet.transform.rotation = transform.rotation;
             if (transform.tag == "Smg"){
                 bullet.transform.tag = "smgBullet";}
@@ -232,7 +232,7 @@ public class WeaponBehavior : MonoBehaviour{
             // muzzle, along its own axes. Together with the first bullet that makes five pellets
             // for one round taken from the magazine.
             if (gameObject.tag == "Shotgun"){
-                var bullet2 = (GameObject)Instantiate(Bullet, Emittor.position + Emittor.transform.rotation * (new Vector3(.2f,0,0)), Quaternion.identity);
+                var bullet2 = Instantiate(Bullet, Emittor.position + Emittor.transform.rotation * (new Vector3(.2f,0,0)), Quaternion.identity);
                 bullet2.transform.rotation = transform.rotation;
                 bullet2.transform.tag = "shotgunBullet";
                 Rigidbody bulletRB2 = bullet2.GetComponent<Rigidbody>();
@@ -242,7 +242,7 @@ public class WeaponBehavior : MonoBehaviour{
                 float z2 = Random.Range(-bulSpread, bulSpread * 2);
                 bulletRB2.AddForce(Emittor.transform.rotation * (new Vector3(x2,y2,z2)));
                 Destroy(bullet2, 5f);
-                var bullet3 = (GameObject)Instantiate(Bullet, Emittor.position + Emittor.transform.rotation * (new Vector3(-.2f,0,0)), Quaternion.identity);
+                var bullet3 = Instantiate(Bullet, Emittor.position + Emittor.transform.rotation * (new Vector3(-.2f,0,0)), Quaternion.identity);
                 bullet3.transform.rotation = transform.rotation;
                 bullet3.transform.tag = "shotgunBullet";
                 Rigidbody bulletRB3 = bullet3.GetComponent<Rigidbody>();
@@ -252,7 +252,7 @@ public class WeaponBehavior : MonoBehaviour{
                 float z3 = Random.Range(-bulSpread, bulSpread * 2);
                 bulletRB3.AddForce(Emittor.transform.rotation * (new Vector3(x3,y3,z3)));
                 Destroy(bullet3, 5f);
-                var bullet4 = (GameObject)Instantiate(Bullet, Emittor.position + Emittor.transform.rotation * (new Vector3(0,-.2f,0)), Quaternion.identity);
+                var bullet4 = Instantiate(Bullet, Emittor.position + Emittor.transform.rotation * (new Vector3(0,-.2f,0)), Quaternion.identity);
                 bullet4.transform.rotation = transform.rotation;
                 bullet4.transform.tag = "shotgunBullet";
                 Rigidbody bulletRB4 = bullet4.GetComponent<Rigidbody>();
@@ -262,7 +262,7 @@ public class WeaponBehavior : MonoBehaviour{
                 float z4 = Random.Range(-bulSpread, bulSpread * 2);
                 bulletRB4.AddForce(Emittor.transform.rotation * (new Vector3(x4,y4,z4)));
                 Destroy(bullet4, 5f);
-                var bullet5 = (GameObject)Instantiate(Bullet, Emittor.position + Emittor.transform.rotation * (new Vector3(0,.2f,0)), Quaternion.identity);
+                var bullet5 = Instantiate(Bullet, Emittor.position + Emittor.transform.rotation * (new Vector3(0,.2f,0)), Quaternion.identity);
                 bullet5.transform.rotation = transform.rotation;
                 bullet5.transform.tag = "shotgunBullet";
                 Rigidbody bulletRB5 = bullet5.GetComponent<Rigidbody>();
@@ -292,7 +292,7 @@ public class WeaponBehavior : MonoBehaviour{
                     AudioSource.PlayClipAtPoint(shotSound, transform.position);
                     flashEffect.Play();
                     bulletShellEffect.Play();
-                    var bullet = (GameObject)Instantiate(Bullet, Emittor.position, Quaternion.identity);
+                    var bullet = Instantiate(Bullet, Emittor.position, Quaternion.identity);
                     bullet.transform.rotation = transform.rotation;
                     if (transform.tag == "Smg"){
                         bullet.transform.tag = "smgBullet";}
