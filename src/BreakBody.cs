@@ -36,12 +36,12 @@ public class BreakBody : MonoBehaviour
             {
                 eSound.clip = hitSound;
                 eSound.Play();
-                ParticleSystem b;
-                b = Instantiate(bloodExplosion, transform.position, Quaternion.identity);
-                var a = b.emission;
-                a.enabled = true;
-                a.rateOverTime = bloodAmount;
-                Destroy(b.gameObject, 5f);
+                ParticleSystem blood;
+                blood = Instantiate(bloodExplosion, transform.position, Quaternion.identity);
+                var emission = blood.emission;
+                emission.enabled = true;
+                emission.rateOverTime = bloodAmount;
+                Destroy(blood.gameObject, 5f);
             }
             // Runs on every hit at or past the threshold, not just the first. The limb, head and
             // body effects are guarded by count or hcount so they happen once. The blood burst,
@@ -77,37 +77,37 @@ public class BreakBody : MonoBehaviour
                     hcount += 1;
                     AudioSource.PlayClipAtPoint(headShotSound, transform.position);
                     eScript.isDead = true;
-                    foreach (var v0 in gameObject.GetComponentsInChildren<MeshRenderer>())
+                    foreach (var meshRenderer in gameObject.GetComponentsInChildren<MeshRenderer>())
                     {
-                        v0.enabled = false;
+                        meshRenderer.enabled = false;
                     }
-                    ParticleSystem b3;
-                    b3 = Instantiate(bloodExplosion, transform.position, Quaternion.identity);
-                    var a3 = b3.emission;
-                    a3.enabled = true;
+                    ParticleSystem headBlood;
+                    headBlood = Instantiate(bloodExplosion, transform.position, Quaternion.identity);
+                    var headEmission = headBlood.emission;
+                    headEmission.enabled = true;
                     // Five times the normal rate; with bloodAmount 200 this is 1000 particles per
                     // second.
-                    a3.rateOverTime = bloodAmount * 5;
-                    Destroy(b3, 5f);
+                    headEmission.rateOverTime = bloodAmount * 5;
+                    Destroy(headBlood, 5f);
                 }
                 if (bodyPart == "Body" && count == 0)
                 {
                     eSound.clip = headShotSound;
                     eSound.Play();
                     count++;
-                    ParticleSystem b4;
-                    b4 = Instantiate(bloodExplosion, transform.position, Quaternion.identity);
-                    var a4 = b4.emission;
-                    a4.enabled = true;
-                    a4.rateOverTime = bloodAmount * 5;
-                    Destroy(b4, 5f);
+                    ParticleSystem bodyBlood;
+                    bodyBlood = Instantiate(bloodExplosion, transform.position, Quaternion.identity);
+                    var bodyEmission = bodyBlood.emission;
+                    bodyEmission.enabled = true;
+                    bodyEmission.rateOverTime = bloodAmount * 5;
+                    Destroy(bodyBlood, 5f);
                 }
-                ParticleSystem b2;
-                b2 = Instantiate(bloodExplosion, transform.position, Quaternion.identity);
-                var a2 = b2.emission;
-                a2.enabled = true;
-                a2.rateOverTime = bloodAmount * 3;
-                Destroy(b2, 5f);
+                ParticleSystem blood;
+                blood = Instantiate(bloodExplosion, transform.position, Quaternion.identity);
+                var emission = blood.emission;
+                emission.enabled = true;
+                emission.rateOverTime = bloodAmount * 3;
+                Destroy(blood, 5f);
                 // The mesh is hidden at once and the object removed after 2 s. EnemyBehavior
                 // destroys the whole enemy once its Body reference becomes null.
                 gameObject.GetComponent<MeshRenderer>().enabled = false;
@@ -123,12 +123,12 @@ public class BreakBody : MonoBehaviour
             {
                 eSound.clip = hitSound;
                 eSound.Play();
-                ParticleSystem b5;
-                b5 = Instantiate(bloodExplosion, transform.position, Quaternion.identity);
-                var a5 = b5.emission;
-                a5.enabled = true;
-                a5.rateOverTime = bloodAmount;
-                Destroy(b5, 5f);
+                ParticleSystem blood;
+                blood = Instantiate(bloodExplosion, transform.position, Quaternion.identity);
+                var emission = blood.emission;
+                emission.enabled = true;
+                emission.rateOverTime = bloodAmount;
+                Destroy(blood, 5f);
             }
             if (hitcount >= breakPoint-1)
             {
@@ -157,35 +157,35 @@ public class BreakBody : MonoBehaviour
                     hcount += 1;
                     AudioSource.PlayClipAtPoint(headShotSound, transform.position);
                     eScript.isDead = true;
-                    foreach (var v1 in gameObject.GetComponentsInChildren<MeshRenderer>())
+                    foreach (var meshRenderer in gameObject.GetComponentsInChildren<MeshRenderer>())
                     {
-                        v1.enabled = false;
+                        meshRenderer.enabled = false;
                     }
-                    ParticleSystem b6;
-                    b6 = Instantiate(bloodExplosion, transform.position, Quaternion.identity);
-                    var a6 = b6.emission;
-                    a6.enabled = true;
-                    a6.rateOverTime = bloodAmount * 5;
-                    Destroy(b6, 5f);
+                    ParticleSystem headBlood;
+                    headBlood = Instantiate(bloodExplosion, transform.position, Quaternion.identity);
+                    var headEmission = headBlood.emission;
+                    headEmission.enabled = true;
+                    headEmission.rateOverTime = bloodAmount * 5;
+                    Destroy(headBlood, 5f);
                 }
                 if (bodyPart == "Body" && count == 0)
                 {
                     eSound.clip = headShotSound;
                     eSound.Play();
                     count++;
-                    ParticleSystem b7;
-                    b7 = Instantiate(bloodExplosion, transform.position, Quaternion.identity);
-                    var a7 = b7.emission;
-                    a7.enabled = true;
-                    a7.rateOverTime = bloodAmount * 5;
-                    Destroy(b7, 5f);
+                    ParticleSystem bodyBlood;
+                    bodyBlood = Instantiate(bloodExplosion, transform.position, Quaternion.identity);
+                    var bodyEmission = bodyBlood.emission;
+                    bodyEmission.enabled = true;
+                    bodyEmission.rateOverTime = bloodAmount * 5;
+                    Destroy(bodyBlood, 5f);
                 }
-                ParticleSystem b8;
-                b8 = Instantiate(bloodExplosion, transform.position, Quaternion.identity);
-                var a8 = b8.emission;
-                a8.enabled = true;
-                a8.rateOverTime = bloodAmount * 3;
-                Destroy(b8, 5f);
+                ParticleSystem blood;
+                blood = Instantiate(bloodExplosion, transform.position, Quaternion.identity);
+                var emission = blood.emission;
+                emission.enabled = true;
+                emission.rateOverTime = bloodAmount * 3;
+                Destroy(blood, 5f);
                 gameObject.GetComponent<MeshRenderer>().enabled = false;
                 Destroy(gameObject, 2f);
             }
@@ -198,12 +198,12 @@ public class BreakBody : MonoBehaviour
             if (JeepBehavior.currentVelocity > 10f)
             {
                 AudioSource.PlayClipAtPoint(headShotSound, transform.position);
-                ParticleSystem b9;
-                b9 = Instantiate(bloodExplosion, transform.position, Quaternion.identity);
-                var a9 = b9.emission;
-                a9.enabled = true;
-                a9.rateOverTime = bloodAmount * 3;
-                Destroy(b9, 5f);
+                ParticleSystem blood;
+                blood = Instantiate(bloodExplosion, transform.position, Quaternion.identity);
+                var emission = blood.emission;
+                emission.enabled = true;
+                emission.rateOverTime = bloodAmount * 3;
+                Destroy(blood, 5f);
                 eScript.isDead = true;
                 gameObject.GetComponent<MeshRenderer>().enabled = false;
                 Destroy(gameObject, 2f);

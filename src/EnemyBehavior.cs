@@ -418,17 +418,17 @@ public class EnemyBehavior : MonoBehaviour
         bulletShellEffect.Play();
         // The launch force is scaled by the fixed physics step, not the frame time; with
         // bulletSpeed 1500 and the default 0.02s step that is 1500 * 0.02 * 1000 = 30000.
-        GameObject _Spawn = Instantiate(Bullet, enemyEmittor.transform.position, Quaternion.identity);
-        _Spawn.transform.rotation = transform.rotation;
-        Rigidbody rb = _Spawn.GetComponent<Rigidbody>();
+        GameObject bullet = Instantiate(Bullet, enemyEmittor.transform.position, Quaternion.identity);
+        bullet.transform.rotation = transform.rotation;
+        Rigidbody rb = bullet.GetComponent<Rigidbody>();
         rb.AddForce(enemyEmittor.transform.forward * bulletSpeed * Time.fixedDeltaTime * 1000);
         // The range runs from -spread to 2 * spread, so it is not centred: with 25 it is -25 to 50
         // on each axis.
-        var xRan1 = Random.Range(-bulletSpread, bulletSpread * 2);
-        var yRan1 = Random.Range(-bulletSpread, bulletSpread * 2);
-        var zRan1 = Random.Range(-bulletSpread, bulletSpread * 2);
-        rb.AddForce(enemyEmittor.transform.rotation * new Vector3(xRan1, yRan1, zRan1));
-        Destroy(_Spawn, 5f);
+        var x = Random.Range(-bulletSpread, bulletSpread * 2);
+        var y = Random.Range(-bulletSpread, bulletSpread * 2);
+        var z = Random.Range(-bulletSpread, bulletSpread * 2);
+        rb.AddForce(enemyEmittor.transform.rotation * new Vector3(x, y, z));
+        Destroy(bullet, 5f);
     }
     void Reload()
     {
