@@ -6,7 +6,7 @@ public class Bullet : MonoBehaviour
     public GameObject bulletHole;
     public AudioClip hitSound;
     private float t;
-    private int c1;
+    private int collisions;
 
     /// <summary>
     /// The mesh stays hidden for the first 0.1 s, so the round is not drawn right at the muzzle.
@@ -28,9 +28,9 @@ public class Bullet : MonoBehaviour
 
     void OnCollisionEnter(Collision other)
     {
-        // c1 limits effects and bullet holes to the first collision; later contacts only schedule
-        // destruction again.
-        if (c1 == 0)
+        // The collisions count limits effects and bullet holes to the first contact; later contacts
+        // only schedule destruction again.
+        if (collisions == 0)
         {
             // Contacts between bullets make no effect or sound.
             if (other.transform.tag != "smgBullet" && other.transform.tag != "rifleBullet" && other.transform.tag != "shotgunBullet")
@@ -43,7 +43,7 @@ public class Bullet : MonoBehaviour
             {
                 Destroy(Instantiate(bulletHole, transform.position, Quaternion.identity), 60);
             }
-            c1 += 1;
+            collisions += 1;
         }
         // Called on every collision. Each call schedules removal 5.5 s after that contact.
         Destroy(gameObject, 5.5f);

@@ -6,7 +6,7 @@ public class EnemyBullet : MonoBehaviour
     public GameObject bulletHole;
     public AudioClip hitSound;
     private float t;
-    private int c1;
+    private int collisions;
 
     // Use this for initialization
     void Start() {
@@ -23,20 +23,20 @@ public class EnemyBullet : MonoBehaviour
     }
 
     void OnCollisionEnter(Collision other) {
-        // c1 gates the effect, sound and bullet hole to the first collision only; later contacts
-        // skip this block but still run the player damage and destroy calls below.
-        if (c1 == 0) {
+        // The collisions count gates the effect, sound and bullet hole to the first contact; later
+        // contacts skip this block but still run the player damage and destroy calls below.
+        if (collisions == 0) {
             if (other.transform.tag != "smgBullet" && other.transform.tag != "rifleBullet" && other.transform.tag != "shotgunBullet" && other.transform.tag != "Player") {
                 ParticleSystem effect = Instantiate(hitEffect, transform.position, Quaternion.identity);
                 AudioSource.PlayClipAtPoint(hitSound, transform.position);
                 Destroy(effect.gameObject, 2f);
             }
             if (other.transform.tag == "CanBeShot") { Destroy(Instantiate(bulletHole, transform.position, Quaternion.identity), 60); }
-            c1++;
+            collisions++;
         }
         if (other.transform.tag == "Player") {
-            // Sits outside the c1 gate, so every collision with the player costs 10 health, not
-            // just the first.
+            // Sits outside the collisions gate, so every collision with the player costs 10 health,
+            // not just the first.
             PlayerStats.Health -= 10;
         }
         // Each collision restarts nothing; the earliest scheduled destroy wins.
