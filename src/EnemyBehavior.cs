@@ -154,7 +154,7 @@ public class EnemyBehavior : MonoBehaviour
                 }
             }
             // A zero lastSeen means no sighting is stored; LookFor resets it to zero on arrival.
-            if (dis1 >= 20f && !playerInSight() && checkTime > 10f && lastSeen != new Vector3(0, 0, 0)) { enemyState = 3; }
+            if (dis1 >= 20f && !playerInSight() && checkTime > 10f && lastSeen != Vector3.zero) { enemyState = 3; }
             if (dis1 >= 20f && !playerInSight() && checkTime > 30f) { enemyState = 0; }
         }
         if (PlayerMovement.inVehicle == true)
@@ -170,7 +170,7 @@ public class EnemyBehavior : MonoBehaviour
                     MainBody.transform.LookAt(targetPos);
                 }   
             }
-            if (dis >= 40 && !playerInSight() && checkTime > 10f && lastSeen != new Vector3(0,0,0)) { enemyState = 3; }
+            if (dis >= 40 && !playerInSight() && checkTime > 10f && lastSeen != Vector3.zero) { enemyState = 3; }
             if (dis >= 40 && !playerInSight() && checkTime > 30f) { enemyState = 0; }
         }
     }
@@ -368,7 +368,7 @@ public class EnemyBehavior : MonoBehaviour
     {
         if (Vector3.Distance(transform.position,lastSeen) < 1f)
         {
-            lastSeen = new Vector3 (0,0,0);
+            lastSeen = Vector3.zero;
             eAnimator.SetBool("Walking", false);
             enemyState = 9;
         }
