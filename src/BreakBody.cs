@@ -88,7 +88,7 @@ public class BreakBody : MonoBehaviour
                     // Five times the normal rate; with bloodAmount 200 this is 1000 particles per
                     // second.
                     headEmission.rateOverTime = bloodAmount * 5;
-                    Destroy(headBlood, 5f);
+                    Destroy(headBlood.gameObject, 5f);
                 }
                 if (bodyPart == "Body" && count == 0)
                 {
@@ -100,14 +100,14 @@ public class BreakBody : MonoBehaviour
                     var bodyEmission = bodyBlood.emission;
                     bodyEmission.enabled = true;
                     bodyEmission.rateOverTime = bloodAmount * 5;
-                    Destroy(bodyBlood, 5f);
+                    Destroy(bodyBlood.gameObject, 5f);
                 }
                 ParticleSystem blood;
                 blood = Instantiate(bloodExplosion, transform.position, Quaternion.identity);
                 var emission = blood.emission;
                 emission.enabled = true;
                 emission.rateOverTime = bloodAmount * 3;
-                Destroy(blood, 5f);
+                Destroy(blood.gameObject, 5f);
                 // The mesh is hidden at once and the object removed after 2 s. EnemyBehavior
                 // destroys the whole enemy once its Body reference becomes null.
                 gameObject.GetComponent<MeshRenderer>().enabled = false;
@@ -128,7 +128,7 @@ public class BreakBody : MonoBehaviour
                 var emission = blood.emission;
                 emission.enabled = true;
                 emission.rateOverTime = bloodAmount;
-                Destroy(blood, 5f);
+                Destroy(blood.gameObject, 5f);
             }
             if (hitcount >= breakPoint-1)
             {
@@ -166,7 +166,7 @@ public class BreakBody : MonoBehaviour
                     var headEmission = headBlood.emission;
                     headEmission.enabled = true;
                     headEmission.rateOverTime = bloodAmount * 5;
-                    Destroy(headBlood, 5f);
+                    Destroy(headBlood.gameObject, 5f);
                 }
                 if (bodyPart == "Body" && count == 0)
                 {
@@ -178,14 +178,14 @@ public class BreakBody : MonoBehaviour
                     var bodyEmission = bodyBlood.emission;
                     bodyEmission.enabled = true;
                     bodyEmission.rateOverTime = bloodAmount * 5;
-                    Destroy(bodyBlood, 5f);
+                    Destroy(bodyBlood.gameObject, 5f);
                 }
                 ParticleSystem blood;
                 blood = Instantiate(bloodExplosion, transform.position, Quaternion.identity);
                 var emission = blood.emission;
                 emission.enabled = true;
                 emission.rateOverTime = bloodAmount * 3;
-                Destroy(blood, 5f);
+                Destroy(blood.gameObject, 5f);
                 gameObject.GetComponent<MeshRenderer>().enabled = false;
                 Destroy(gameObject, 2f);
             }
@@ -203,7 +203,7 @@ public class BreakBody : MonoBehaviour
                 var emission = blood.emission;
                 emission.enabled = true;
                 emission.rateOverTime = bloodAmount * 3;
-                Destroy(blood, 5f);
+                Destroy(blood.gameObject, 5f);
                 eScript.isDead = true;
                 gameObject.GetComponent<MeshRenderer>().enabled = false;
                 Destroy(gameObject, 2f);

@@ -66,6 +66,8 @@ public class WorldTests : SceneTest
         Shoot(scene.Head, "rifleBullet");
         Assert.True(scene.Enemy.isDead);
         Assert.False(scene.Head.GetComponent<MeshRenderer>().enabled);
+        scene.Run(5.1f);
+        Assert.Equal(0, Count("Blood(Clone)"));
     }
 
     [Fact]
