@@ -36,8 +36,7 @@ public class BreakBody : MonoBehaviour
             {
                 eSound.clip = hitSound;
                 eSound.Play();
-                ParticleSystem blood;
-                blood = Instantiate(bloodExplosion, transform.position, Quaternion.identity);
+                ParticleSystem blood = Instantiate(bloodExplosion, transform.position, Quaternion.identity);
                 var emission = blood.emission;
                 emission.enabled = true;
                 emission.rateOverTime = bloodAmount;
@@ -81,8 +80,7 @@ public class BreakBody : MonoBehaviour
                     {
                         meshRenderer.enabled = false;
                     }
-                    ParticleSystem headBlood;
-                    headBlood = Instantiate(bloodExplosion, transform.position, Quaternion.identity);
+                    ParticleSystem headBlood = Instantiate(bloodExplosion, transform.position, Quaternion.identity);
                     var headEmission = headBlood.emission;
                     headEmission.enabled = true;
                     // Five times the normal rate; with bloodAmount 200 this is 1000 particles per
@@ -95,15 +93,13 @@ public class BreakBody : MonoBehaviour
                     eSound.clip = headShotSound;
                     eSound.Play();
                     count++;
-                    ParticleSystem bodyBlood;
-                    bodyBlood = Instantiate(bloodExplosion, transform.position, Quaternion.identity);
+                    ParticleSystem bodyBlood = Instantiate(bloodExplosion, transform.position, Quaternion.identity);
                     var bodyEmission = bodyBlood.emission;
                     bodyEmission.enabled = true;
                     bodyEmission.rateOverTime = bloodAmount * 5;
                     Destroy(bodyBlood.gameObject, 5f);
                 }
-                ParticleSystem blood;
-                blood = Instantiate(bloodExplosion, transform.position, Quaternion.identity);
+                ParticleSystem blood = Instantiate(bloodExplosion, transform.position, Quaternion.identity);
                 var emission = blood.emission;
                 emission.enabled = true;
                 emission.rateOverTime = bloodAmount * 3;
@@ -123,8 +119,7 @@ public class BreakBody : MonoBehaviour
             {
                 eSound.clip = hitSound;
                 eSound.Play();
-                ParticleSystem blood;
-                blood = Instantiate(bloodExplosion, transform.position, Quaternion.identity);
+                ParticleSystem blood = Instantiate(bloodExplosion, transform.position, Quaternion.identity);
                 var emission = blood.emission;
                 emission.enabled = true;
                 emission.rateOverTime = bloodAmount;
@@ -161,8 +156,7 @@ public class BreakBody : MonoBehaviour
                     {
                         meshRenderer.enabled = false;
                     }
-                    ParticleSystem headBlood;
-                    headBlood = Instantiate(bloodExplosion, transform.position, Quaternion.identity);
+                    ParticleSystem headBlood = Instantiate(bloodExplosion, transform.position, Quaternion.identity);
                     var headEmission = headBlood.emission;
                     headEmission.enabled = true;
                     headEmission.rateOverTime = bloodAmount * 5;
@@ -173,15 +167,13 @@ public class BreakBody : MonoBehaviour
                     eSound.clip = headShotSound;
                     eSound.Play();
                     count++;
-                    ParticleSystem bodyBlood;
-                    bodyBlood = Instantiate(bloodExplosion, transform.position, Quaternion.identity);
+                    ParticleSystem bodyBlood = Instantiate(bloodExplosion, transform.position, Quaternion.identity);
                     var bodyEmission = bodyBlood.emission;
                     bodyEmission.enabled = true;
                     bodyEmission.rateOverTime = bloodAmount * 5;
                     Destroy(bodyBlood.gameObject, 5f);
                 }
-                ParticleSystem blood;
-                blood = Instantiate(bloodExplosion, transform.position, Quaternion.identity);
+                ParticleSystem blood = Instantiate(bloodExplosion, transform.position, Quaternion.identity);
                 var emission = blood.emission;
                 emission.enabled = true;
                 emission.rateOverTime = bloodAmount * 3;
@@ -198,8 +190,7 @@ public class BreakBody : MonoBehaviour
             if (JeepBehavior.currentVelocity > 10f)
             {
                 AudioSource.PlayClipAtPoint(headShotSound, transform.position);
-                ParticleSystem blood;
-                blood = Instantiate(bloodExplosion, transform.position, Quaternion.identity);
+                ParticleSystem blood = Instantiate(bloodExplosion, transform.position, Quaternion.identity);
                 var emission = blood.emission;
                 emission.enabled = true;
                 emission.rateOverTime = bloodAmount * 3;
